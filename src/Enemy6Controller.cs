@@ -1,0 +1,92 @@
+using UnityEngine;
+public class Enemy6Controller : MonoBehaviour {
+
+    public Transform start, end;
+    public GameObject mesh;
+    private Animator animatorEnemy;
+    public TextMesh textpoint;
+    public float speed;
+    
+	private hpController controller;
+	private hpController game;
+	private PlayerController player;
+
+    private int anim;
+    private int hit;
+    private float currentTime;
+
+    //evita um bug
+    private bool passed;
+
+	// Use this for initialization
+	void Start () {
+		controller = FindObjectOfType(typeof(hpController)) as hpController;
+		game = controller.GetComponent<hpController>();
+		player = FindObjectOfType(typeof(PlayerController)) as PlayerController; 
+        anim = 0;
+        animatorEnemy = mesh.GetComponent<Animator>();
+
+        passed = false;
+
+        Physics2D.IgnoreLayerCollision(19, 19, true);
+        Physics2D.IgnoreLayerCollision(20, 19, true);
+        Physics2D.IgnoreLayerCollision(19, 8, true);
+        Physics2D.IgnoreLayerCollision(19, 10, false);
+    }
+	
+	// Update is called once per frame
+	void Update () {
+
+        if (anim == 1)
+        {
+            currentTime += Time.deltaTime;
+            textpoint.transform.position += new Vector3(0, 2f, 0) *
+            Time.deltaTime;
+            if (currentTime >= 0.4f)
+            {
+                Destroy(gameObject, 0.01f);
+                Physics2D.IgnoreLayerCollision(19, 10, false);
+            }
+        }else{
+			transform.position -= new Vector3 (speed, 0, 0) * Time.deltaTime;			
+		}
+
+        Debug.DrawLine(start.position, end.position, Color.red);
+        if (Physics2D.Linecast(start.position, end.position,
+        1 << LayerMask.NameToLayer("Player")) && !passed && anim != 2)
+        {
+            passed = true;
+            player.hitLife();
+            anim = 1;
+        }
+        if (transform.position.x <= -6)
+        {
+            Destroy(gameObject, 0.01f);
+            Physics2D.IgnoreLayerCollision(19, 10, false);
+        }
+
+		if (hpController.gamestate == 1 && anim == 0) {
+			textpoint.text = "150";
+			anim = 1;
+			game.addScore (150);
+			SoundController.PlaySound(SoundGame.explosao);
+			Physics2D.IgnoreLayerCollision(10, 19, true);
+		}
+
+        animatorEnemy.SetInteger("animation", anim);
+
+	}
+    void OnCollisionEnter2D(Collision2D coll)
+    {
+        if (coll.gameObject.layer == 10 && anim == 0)
+        {
+            textpoint.text = "150";
+            anim = 1;
+            game.addScore(150);
+            SoundController.PlaySound(SoundGame.explosao);
+            Physics2D.IgnoreLayerCollision(10, 19, true);
+        }
+        
+    }
+
+}

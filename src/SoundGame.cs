@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public enum SoundGame {
+	pulo,
+	dano,
+	boladefogo,
+	explosao,
+	moeda,
+	menu
+}
