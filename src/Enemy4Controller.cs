@@ -73,9 +73,9 @@ public class Enemy4Controller : MonoBehaviour {
         }
 
 		if (hpController.gamestate == 1 && anim == 0) {
-			textpoint.text = "700";
+			textpoint.text = "200";
 			anim = 2;
-			game.addScore (700);
+			game.addScore (200);
 			SoundController.PlaySound(SoundGame.explosao);
 			Physics2D.IgnoreLayerCollision(10, 20, true);
 		}
