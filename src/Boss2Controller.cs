@@ -40,8 +40,8 @@ public class Boss2Controller : MonoBehaviour {
 	void Update () {
 		currentTimeSummoner += Time.deltaTime;
 		// From 3.5 seconds the summon state 3 shows for half a second. At 4 seconds the prefab
-		// spawns and the timer and state reset.
-		if (currentTimeSummoner >= 3.5f) {
+		// spawns and the timer and state reset. None of it happens during death state 2.
+		if (currentTimeSummoner >= 3.5f && inAnimBoss != 2) {
 			inAnimBoss = 3;
 			if(currentTimeSummoner >= 4f){
 				SpawnZumbi();
