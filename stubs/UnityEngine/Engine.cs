@@ -196,9 +196,10 @@ namespace UnityEngine {
 			levels[name]();
 		}
 
-		// A fresh run for a test: no settings, no ignored layers, normal time.
+		// A fresh run for a test: no settings, no ignored layers, normal time, the same numbers.
 		public static void Reset () {
 			PlayerPrefs.prefs.Clear();
+			Random.numbers = new System.Random(1);
 			Physics2D.ignored = new bool[32, 32];
 			Time.timeScale = 1;
 			output.Clear();

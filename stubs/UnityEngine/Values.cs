@@ -79,7 +79,7 @@ namespace UnityEngine {
 	}
 
 	public static class Random {
-		static System.Random numbers = new System.Random(1);
+		internal static System.Random numbers = new System.Random(1);
 
 		public static int Range (int min, int max) {
 			return numbers.Next(min, max);
