@@ -237,14 +237,16 @@ public class GameTests {
 	public void BossesAttackAndFallToFireballsEndingTheStage (string level, string attack, float attacked, int points) {
 		Open(level);
 		dynamic script = Spawn("spawner", "boss", 4.5f, -1.5f).GetComponent<MonoBehaviour>();
+		Named("spawner").SetActive(false);
 		Engine.Run(attacked);
 		Assert.NotEqual(0, Active(attack));
-		// Spares the dragon the boss's own shots, so that it outlives the fight.
+		// The dragon is spared the boss's shots and gets its lives back, so that it outlives the fight.
 		Physics2D.IgnoreLayerCollision(8, 16);
 		Physics2D.IgnoreLayerCollision(8, 21);
 		for (int i = 0; i < 200 && hpController.gamestate == 0; i++) {
 			Engine.Tap(3, 0);
 			Engine.Run(0.2f);
+			Find<hpController>().setHpUp();
 		}
 		Assert.Equal(1, hpController.gamestate);
 		Assert.Equal(points.ToString(), script.textpoint.text);
@@ -273,6 +275,18 @@ public class GameTests {
 		Assert.Equal("0", Text("textscore"));
 		Shoot();
 		Assert.Equal("50", Text("textscore"));
+	}
+
+	[Fact]
+	public void Boss2DiesWhenItsLastHitComesAsASummonIsDue () {
+		Open("cenario2");
+		Boss2Controller boss = Spawn("spawner", "boss", 4.5f, -1.5f).GetComponent<Boss2Controller>();
+		Engine.Frame();
+		boss.lifeBoss = 1;
+		Engine.Run(2.7f);
+		Engine.Tap(3, 0);
+		Engine.Run(3);
+		Assert.Equal(1, hpController.gamestate);
 	}
 
 	[Fact]
