@@ -89,22 +89,19 @@ public static class Levels {
 		items.maxSpawnItensRound = 4;
 
 		GameObject spawner = Obj("spawner", 7, 0);
-		if (stage == 1) {
+		if (stage < 3) {
 			spawnEnemy wave = Add<spawnEnemy>(spawner);
-			wave.enemy1 = Enemy1();
-			wave.enemy2 = Enemy2();
-			wave.enemy3 = Enemy3();
-			wave.boss = Boss1();
-			wave.minHeight = -1.5f;
-			wave.maxHeight = -0.5f;
-			wave.timeSpawnEnemy = 3;
-			wave.maxSpawnEnemyRound = 5;
-		} else if (stage == 2) {
-			spawnEnemy wave = Add<spawnEnemy>(spawner);
-			wave.enemy1 = Enemy4();
-			wave.enemy2 = Enemy5();
-			wave.enemy3 = Enemy6();
-			wave.boss = Boss2(wave.enemy1, wave.enemy2, wave.enemy3);
+			if (stage == 1) {
+				wave.enemy1 = Enemy1();
+				wave.enemy2 = Enemy2();
+				wave.enemy3 = Enemy3();
+				wave.boss = Boss1();
+			} else {
+				wave.enemy1 = Enemy4();
+				wave.enemy2 = Enemy5();
+				wave.enemy3 = Enemy6();
+				wave.boss = Boss2(wave.enemy1, wave.enemy2, wave.enemy3);
+			}
 			wave.minHeight = -1.5f;
 			wave.maxHeight = -0.5f;
 			wave.timeSpawnEnemy = 3;
