@@ -11,6 +11,7 @@ public static class Program {
 
 	public static void Main () {
 		Levels.Register();
+		PlayerPrefs.file = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.DoNotVerify), "dragon", "settings.txt");
 		Engine.Load("logo");
 		string line;
 		while (!Engine.quit && (line = Console.ReadLine()) != null) {

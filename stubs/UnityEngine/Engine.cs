@@ -198,7 +198,7 @@ namespace UnityEngine {
 
 		// A fresh run for a test: no settings, no ignored layers, normal time, the same numbers.
 		public static void Reset () {
-			PlayerPrefs.prefs.Clear();
+			PlayerPrefs.prefs = null;
 			Random.numbers = new System.Random(1);
 			Physics2D.ignored = new bool[32, 32];
 			Time.timeScale = 1;

@@ -90,16 +90,40 @@ namespace UnityEngine {
 		}
 	}
 
+	// Kept in memory; when the host names a file, read from it once and written on each SetInt,
+	// one "key value" a line.
 	public static class PlayerPrefs {
-		internal static Dictionary<string, int> prefs = new Dictionary<string, int>();
+		public static string file;
+		internal static Dictionary<string, int> prefs;
+
+		static Dictionary<string, int> Prefs () {
+			if (prefs == null) {
+				prefs = new Dictionary<string, int>();
+				if (file != null && System.IO.File.Exists(file)) {
+					foreach (string line in System.IO.File.ReadAllLines(file)) {
+						string[] words = line.Split(' ');
+						prefs[words[0]] = int.Parse(words[1]);
+					}
+				}
+			}
+			return prefs;
+		}
 
 		public static int GetInt (string key) {
 			int value;
-			return prefs.TryGetValue(key, out value) ? value : 0;
+			return Prefs().TryGetValue(key, out value) ? value : 0;
 		}
 
 		public static void SetInt (string key, int value) {
-			prefs[key] = value;
+			Prefs()[key] = value;
+			if (file != null) {
+				System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(file));
+				List<string> lines = new List<string>();
+				foreach (KeyValuePair<string, int> pair in prefs) {
+					lines.Add(pair.Key + " " + pair.Value);
+				}
+				System.IO.File.WriteAllLines(file, lines);
+			}
 		}
 	}
 
