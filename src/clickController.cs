@@ -49,6 +49,8 @@ public class clickController : MonoBehaviour {
         //botao voltar.
         if (Input.GetKeyDown(KeyCode.Escape))
         {
+            Time.timeScale = 1;
+            paused = false;
             AutoFade.LoadLevel("splashscreen", .5f, .5f, Color.black);
         }
     }

@@ -162,6 +162,13 @@ public class GameTests {
 		Engine.Run(1);
 		Assert.False(Named("pausescreen").activeSelf);
 		Assert.True(hills.position.x < x);
+		// Leaving a paused stage with Escape: the next stage runs.
+		Engine.Tap(5.5f, 3.2f);
+		Engine.Press(KeyCode.Escape);
+		Engine.Tap(0, 0);
+		Engine.Tap(0, 1.5f);
+		Engine.Run(1);
+		Assert.True(Named("hills").transform.position.x < 0);
 	}
 
 	[Fact]
