@@ -76,6 +76,7 @@ public class Boss1Controller : MonoBehaviour {
 		if (lifeShield <= 0 && !brokenShield) {
 			inAnimShield = 2;
 			brokenShield = true;
+			currentTime = 0;
 		}
 		if (brokenShield && inAnimShield == 2) {
 			currentTime += Time.deltaTime;
@@ -135,6 +136,7 @@ public class Boss1Controller : MonoBehaviour {
 			if(lifeBoss <= 0){
 				doubleAxe.SetActive(false);
 				inAnimBoss = 2;
+				currentTime = 0;
 				SoundController.PlaySound (SoundGame.explosao);
 				textpoint.text = "5000";
 				game.addScore(5000);

@@ -97,6 +97,7 @@ public class Boss2Controller : MonoBehaviour {
 			lifeBoss--;
 			if(lifeBoss <= 0){
 				inAnimBoss = 2;
+				currentTime = 0;
 				SoundController.PlaySound (SoundGame.explosao);
 				textpoint.text = "7000";
 				game.addScore(7000);

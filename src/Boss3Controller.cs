@@ -155,6 +155,7 @@ public class Boss3Controller : MonoBehaviour {
 			passed = false;
 			if(lifeBoss <= 0){
 				inAnimBoss = 3;
+				currentTime = 0;
 				SoundController.PlaySound (SoundGame.explosao);
 				textpoint.text = "9000";
 				game.addScore(9000);
