@@ -121,7 +121,6 @@ public class Enemy3Controller : MonoBehaviour {
 		for (int i=0; i<maxSpawnWeapon; i++) {
 			if(!weapons[i].activeSelf || weapons[i].activeSelf){
 				Destroy(weapons[i],3f);
-				break;
 			}
 		}
 	}

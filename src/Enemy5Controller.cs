@@ -155,7 +155,6 @@ public class Enemy5Controller : MonoBehaviour {
             if (weapons[i].activeSelf == true || weapons[i].activeSelf == false)
             {
                 Destroy(weapons[i], 1f);
-                break;
             }
         }
     }
