@@ -33,6 +33,7 @@ public class MoveItemController : MonoBehaviour {
 				hitItem(itemPoint);
 			}
 			SoundController.PlaySound(SoundGame.moeda);
+			gameObject.SetActive(false);
 			Destroy (gameObject, 0.01f);
 		}	
 
