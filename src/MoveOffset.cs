@@ -20,7 +20,7 @@ public class MoveOffset : MonoBehaviour {
 
         if (!pausa)
         {
-            offset += 0.01f;
+            offset += 0.5f * Time.deltaTime;
             if (hpController.gamestate == 0)
             {
                 currentMaterial.SetTextureOffset("_MainTex", new Vector2(offset * speed, 0));
