@@ -3,8 +3,8 @@ using UnityEngine;
 public class VooDragaoController : MonoBehaviour {
 
     public GameObject mesh;
-    private int inAnimBoss;
-    private Animator animatorBoss;
+    private int inAnimDragon;
+    private Animator animatorDragon;
     private float currentTime;
     private float currentTimeFire;
     private float currentTimeFireGround;
@@ -13,8 +13,8 @@ public class VooDragaoController : MonoBehaviour {
     public float speed;
 	// Use this for initialization
 	void Start () {
-        animatorBoss = mesh.GetComponent<Animator>();
-        inAnimBoss = 0;
+        animatorDragon = mesh.GetComponent<Animator>();
+        inAnimDragon = 0;
         currentTimeFly = 0.5f;	
 	}
 	
@@ -48,6 +48,6 @@ public class VooDragaoController : MonoBehaviour {
             rigidbody2D.AddForce(new Vector2(0, 1)*150f);
         }
 
-        animatorBoss.SetInteger("animation", inAnimBoss);
+        animatorDragon.SetInteger("animation", inAnimDragon);
     }
 }
