@@ -22,7 +22,6 @@ public class clickController : MonoBehaviour {
 		Physics2D.IgnoreLayerCollision(22, 14, true);
 		Physics2D.IgnoreLayerCollision(22, 15, true);
 		Physics2D.IgnoreLayerCollision(22, 16, true);
-        Physics2D.IgnoreLayerCollision(22, 16, true);
         Physics2D.IgnoreLayerCollision(22, 17, true);
         Physics2D.IgnoreLayerCollision(22, 18, true);
         Physics2D.IgnoreLayerCollision(22, 19, true);
