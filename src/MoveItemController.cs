@@ -39,12 +39,10 @@ public class MoveItemController : MonoBehaviour {
 
 	}
 	public void hitItem(int valor){
-		hpController hp = game.GetComponent<hpController>();
-		hp.addScore(valor);
+		game.addScore(valor);
 	}
 	public void lifeUp(){
-		hpController hp = game.GetComponent<hpController>();
-		hp.setHpUp();
+		game.setHpUp();
 	}
 
 
