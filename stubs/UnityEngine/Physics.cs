@@ -27,7 +27,7 @@ namespace UnityEngine {
 		public float gravityScale = 1;
 
 		public void AddForce (Vector2 force) {
-			velocity += force * 0.02f;
+			velocity += force * Physics2D.step;
 		}
 	}
 
@@ -48,7 +48,7 @@ namespace UnityEngine {
 	public static class Physics2D {
 		internal static bool[,] ignored = new bool[32, 32];
 		static HashSet<Tuple<BoxCollider2D, BoxCollider2D>> contacts = new HashSet<Tuple<BoxCollider2D, BoxCollider2D>>();
-		const float step = 0.02f, touch = 0.001f;
+		internal const float step = 0.02f, touch = 0.001f;
 
 		public static void IgnoreLayerCollision (int layer1, int layer2, bool ignore = true) {
 			ignored[layer1, layer2] = ignored[layer2, layer1] = ignore;
